@@ -131,7 +131,7 @@ public class PlayerPlus : MonoBehaviour
 			if(gesture.pickObject.name == "btnNewGame")
 			{
 				gesture.pickObject.transform.localScale = new Vector3(1, 1);
-				Application.LoadLevel (1);
+				Application.LoadLevel ("MainPlus");
 			}
 		}
 	}
