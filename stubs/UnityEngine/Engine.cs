@@ -59,10 +59,12 @@ namespace UnityEngine
 				Load();
 			Time.deltaTime = deltaTime;
 			time += deltaTime;
-			foreach (MonoBehaviour behaviour in Behaviours())
+			//Созданные в Start начнут со следующего кадра
+			List<MonoBehaviour> behaviours = objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+			foreach (MonoBehaviour behaviour in behaviours)
 				if (behaviour.gameObject.alive && started.Add(behaviour))
 					Call(behaviour, "Start");
-			foreach (MonoBehaviour behaviour in Behaviours())
+			foreach (MonoBehaviour behaviour in behaviours)
 				if (behaviour.gameObject.alive && behaviour.enabled && started.Contains(behaviour))
 					Call(behaviour, "Update");
 			foreach (Routine routine in routines.ToList())
@@ -87,11 +89,6 @@ namespace UnityEngine
 			waitingForScene = null;
 			foreach (MonoBehaviour behaviour in waiting)
 				Call(behaviour, "OnEnable");
-		}
-
-		static List<MonoBehaviour> Behaviours()
-		{
-			return objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
 		}
 
 		//OnEnable при появлении; в строящейся сцене - когда все её объекты созданы
