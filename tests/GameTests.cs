@@ -120,13 +120,14 @@ public class GameTests
 	}
 
 	[Fact]
-	public void HunterLosesWhenTheCatFacesTheBorder()
+	public void HunterLosesWhenTheCatStandsBesideTheBorder()
 	{
 		foreach (string button in new[] { "btnTry", "btnExit" })
 		{
 			Open(false, 2);
 			Cat.transform.position = new Vector3(-7.415f, -2.66f);
-			GameObject.Find("RaycastObject").transform.rotation = Quaternion.Euler(0, 0, 180);
+			//Луч смотрит на границу, или от неё
+			GameObject.Find("RaycastObject").transform.rotation = Quaternion.Euler(0, 0, button == "btnTry" ? 180 : 0);
 			Tap(CellsAt(3, 99).First());
 			Assert.True(Host.InView("CatWinObject"));
 			Tap(button);

@@ -92,6 +92,11 @@ namespace UnityEngine
 			                      a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
 		}
 
+		public static Quaternion operator *(Quaternion a, Quaternion b)
+		{
+			return Multiply(a, b);
+		}
+
 		//Поворот вектора: q v q⁻¹
 		public static Vector3 operator *(Quaternion q, Vector3 v)
 		{

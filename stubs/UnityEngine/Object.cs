@@ -172,6 +172,12 @@ namespace UnityEngine
 
 		public Vector3 right { get { return rotation * new Vector3(1, 0, 0); } }
 
+		//Поворот в своих осях
+		public void Rotate(float xAngle, float yAngle, float zAngle)
+		{
+			rotation = rotation * Quaternion.Euler(xAngle, yAngle, zAngle);
+		}
+
 		public Transform parent
 		{
 			get { return parentTransform; }
