@@ -5,7 +5,7 @@ public class Player : MonoBehaviour
 	private Transform raycastObject;      //Север
 
 	public LayerMask _layer;              //Маска для рейкаста
-	private RaycastHit h;                 //Хит на врйкаст
+	private RaycastHit hit;               //Хит на врйкаст
 
 	private int playerRotations;          //Кол-во вращений рейкаста происшедших за один шаг
 	private bool z = false;               //Фикс глюка считывания поворота
@@ -181,10 +181,10 @@ public class Player : MonoBehaviour
 	public bool PlayerMove()
 	{
         //Если рейкаст бьёт в кубик то:
-		if(Physics.Raycast(raycastObject.position, raycastObject.right, out h, stepDistance, _layer.value))
+		if(Physics.Raycast(raycastObject.position, raycastObject.right, out hit, stepDistance, _layer.value))
 		{
 			step = false;
-			transform.position = h.collider.gameObject.transform.position;
+			transform.position = hit.collider.gameObject.transform.position;
 			playerRotations = 0;
 			return true;
 		}
@@ -202,8 +202,8 @@ public class Player : MonoBehaviour
 		{
 			for(int i=0; i<= 5; i++)
 			{
-                if(Physics.Raycast(_checkWin.position, _checkWin.right, out h, stepDistance, _layer.value) && 
-				    finish == false && h.collider.tag == "Finish"){
+                if(Physics.Raycast(_checkWin.position, _checkWin.right, out hit, stepDistance, _layer.value) && 
+				    finish == false && hit.collider.tag == "Finish"){
 					//Сработал рейкаст - мы проиграли
 					CatWin ();
 				}

@@ -5,7 +5,7 @@ public class PlayerPlus : MonoBehaviour
 	private Transform raycastObject;      //Север
     
 	public LayerMask _layer;              //Маска для рейкаста
-	private RaycastHit h;                 //Хит на врйкаст
+	private RaycastHit hit;               //Хит на врйкаст
 
 	private int playerRotations;          //Кол-во вращений рейкаста происшедших за один шаг
 	private bool z = false;               //Фикс глюка считывания поворота
@@ -173,14 +173,14 @@ public class PlayerPlus : MonoBehaviour
 	
 	public bool PlayerMove()
 	{
-		if(Physics.Raycast(raycastObject.position, raycastObject.right, out h, stepDistance, _layer.value))
+		if(Physics.Raycast(raycastObject.position, raycastObject.right, out hit, stepDistance, _layer.value))
 		{
-			if(h.collider.gameObject.tag == "Finish")
+			if(hit.collider.gameObject.tag == "Finish")
 			{
 				return false;
 			}
 			step = false;
-			DestroyImmediate(h.collider.gameObject);
+			DestroyImmediate(hit.collider.gameObject);
 			playerRotations = 0;
 
 			AIWinCheck ();
@@ -201,9 +201,9 @@ public class PlayerPlus : MonoBehaviour
 			for(int i=0; i<= 9; i++)
 			{
 				_checkWin.rotation = Quaternion.Euler (raycastObject.rotation.x, raycastObject.rotation.y, _checkAngle * i);
-				if(Physics.Raycast(_checkWin.position, _checkWin.right, out h, stepDistance, _layer.value))
+				if(Physics.Raycast(_checkWin.position, _checkWin.right, out hit, stepDistance, _layer.value))
 				{ 
-					if(h.collider.tag.ToString () == "Cube" || h.collider.tag.ToString () == "Finish")
+					if(hit.collider.tag.ToString () == "Cube" || hit.collider.tag.ToString () == "Finish")
 					{
 						aiCheck = true;
 					}
@@ -228,8 +228,8 @@ public class PlayerPlus : MonoBehaviour
 			{
                 //Поворачиваем луч по кругу на 360 градусов
 				_checkWin.rotation = Quaternion.Euler (raycastObject.rotation.x, raycastObject.rotation.y, _checkAngle * i);
-				if(Physics.Raycast(_checkWin.position, _checkWin.right, out h, finishDistance, _layer.value) && 
-				    finish == false && h.collider.tag.ToString () == "Finish")
+				if(Physics.Raycast(_checkWin.position, _checkWin.right, out hit, finishDistance, _layer.value) && 
+				    finish == false && hit.collider.tag.ToString () == "Finish")
 				{
 					Debug.Log ("Win");
 					if(playerWin == false)
