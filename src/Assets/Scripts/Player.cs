@@ -17,7 +17,7 @@ public class Player : MonoBehaviour
 	private float cubeDistance = 0.7f;    //Растояния тапа на кубик, чтобы тот не ставил себя
 	private float startAngle = 60f;       //Стартовое значение поворота
 
-	private float t = 0f;                 //Задержка шагов
+	private float stepTimer = 0f;         //Задержка шагов
 	private bool step = false;            //Сделал ли котик шаг?
 
 	private bool playerWin;               //Выиграл ли котик?
@@ -152,7 +152,7 @@ public class Player : MonoBehaviour
         //Таймер хода
 		if(step)
 		{
-			if(t >= 0.1f)
+			if(stepTimer >= 0.1f)
 			{
                 //Проигрываем тот код, который должен был выполняться до хода
 				bool first = PlayerMove();
@@ -169,11 +169,11 @@ public class Player : MonoBehaviour
 					startAngle -= 60;
 					playerRotations = 0;                    
 				}
-				t = 0;
+				stepTimer = 0;
 			}
 			else
 			{
-				t += Time.deltaTime;
+				stepTimer += Time.deltaTime;
 			}
 		}
 	}

@@ -20,7 +20,7 @@ public class PlayerPlus : MonoBehaviour
 	private float startAngle = 60f;       //Стартовое значение поворота
 	private bool aiCheck = true;          //Конец игры?  
 
-	private float t = 0f;                 //Задержка шагов
+	private float stepTimer = 0f;         //Задержка шагов
 	private bool step = false;            //Сделал ли котик шаг?
 
 	private bool playerWin;               //Выиграл ли котик?
@@ -146,7 +146,7 @@ public class PlayerPlus : MonoBehaviour
 	{
 		if(step)
 		{
-			if(t >= 0.1f)
+			if(stepTimer >= 0.1f)
 			{
                 //Проигрываем тот код, который должен был выполняться до хода
 				bool first = PlayerMove();
@@ -162,11 +162,11 @@ public class PlayerPlus : MonoBehaviour
 					startAngle = -startAngle;
 					playerRotations = 0;                    
 				}
-				t = 0;
+				stepTimer = 0;
 			}
 			else
 			{
-				t += Time.deltaTime;
+				stepTimer += Time.deltaTime;
 			}
 		}
 	}
