@@ -155,8 +155,7 @@ public class Player : MonoBehaviour
 			if(stepTimer >= 0.1f)
 			{
                 //Проигрываем тот код, который должен был выполняться до хода
-				bool first = PlayerMove();
-				if(first == false)
+				if(PlayerMove() == false)
 				{
 					playerRotations ++;
 					startAngle += 60;

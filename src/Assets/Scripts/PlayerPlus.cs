@@ -149,8 +149,7 @@ public class PlayerPlus : MonoBehaviour
 			if(stepTimer >= 0.1f)
 			{
                 //Проигрываем тот код, который должен был выполняться до хода
-				bool first = PlayerMove();
-				if(first == false)
+				if(PlayerMove() == false)
 				{
 					playerRotations ++;
 					raycastObject.rotation = Quaternion.Euler(raycastObject.rotation.x, raycastObject.rotation.y, startAngle);
