@@ -202,7 +202,7 @@ public class PlayerPlus : MonoBehaviour
 				_checkWin.rotation = Quaternion.Euler (raycastObject.rotation.x, raycastObject.rotation.y, _checkAngle * i);
 				if(Physics.Raycast(_checkWin.position, _checkWin.right, out hit, stepDistance, _layer.value))
 				{ 
-					if(hit.collider.tag.ToString () == "Cube" || hit.collider.tag.ToString () == "Finish")
+					if(hit.collider.tag == "Cube" || hit.collider.tag == "Finish")
 					{
 						aiCheck = true;
 					}
@@ -228,7 +228,7 @@ public class PlayerPlus : MonoBehaviour
                 //Поворачиваем луч по кругу на 360 градусов
 				_checkWin.rotation = Quaternion.Euler (raycastObject.rotation.x, raycastObject.rotation.y, _checkAngle * i);
 				if(Physics.Raycast(_checkWin.position, _checkWin.right, out hit, finishDistance, _layer.value) && 
-				    finish == false && hit.collider.tag.ToString () == "Finish")
+				    finish == false && hit.collider.tag == "Finish")
 				{
 					Debug.Log ("Win");
 					if(playerWin == false)
