@@ -17,7 +17,7 @@ public class LevelBuildPlus : MonoBehaviour {
 
 	private int pointCountX = 11;          //Количество кубиков по X
 	private int pointCountY = 9;           //Количество кубиков по Y
-	private bool z = true;                 //Ширина угла выравнивания
+	private bool zigzag = true;            //Ширина угла выравнивания
 	private int removeObjects = 10;         //Количество убираемых кубиков
 	private GUIText guiLevelText;          //GUIText обьект с номером уровня
 	
@@ -50,9 +50,9 @@ public class LevelBuildPlus : MonoBehaviour {
 		for (int y = 0; y < pointCountY; y++)
 		{
 			//Выравнение уровня
-			z = !z;
+			zigzag = !zigzag;
 			//Цикл, который создаёт кубики в ряд
-			if (z)
+			if (zigzag)
 			{
 				xStartPosition += pointDistanceX / 2;
 				pointCountX--;
