@@ -87,7 +87,7 @@ public class LevelBuildPlus : MonoBehaviour {
 	{
 		int arrayNumber;
 
-		for (int y = 0; y < removeObjects; y++)
+		for (int i = 0; i < removeObjects; i++)
 		{
             //Выбор рандомного объекта
 			arrayNumber = Random.Range(0, pointList.Count - 1);
@@ -104,7 +104,7 @@ public class LevelBuildPlus : MonoBehaviour {
                 pointList.Remove(pointList[arrayNumber]);
             }
             else{
-                y -= 1;
+                i -= 1;
             }
 		}
 	}
